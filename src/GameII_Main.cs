@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Runs the whole match as a frame-counted state machine on gamef. States: 0 countdown, 1 deal, 2

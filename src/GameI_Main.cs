@@ -322,9 +322,10 @@ public class GameI_Main : MonoBehaviour
 		gamec = gamec - 1;
 		
                 // A pair matches when ranks are equal for normal cards or both are jokers; a joker
-                // never pairs with a normal card, since num % 13 of a joker is never compared.
+                // never pairs with a normal card.
                 if((
 				selcGO[0].GetComponent<Game_CardCtrl>().num < 52
+				&& selcGO[1].GetComponent<Game_CardCtrl>().num < 52
 				&& selcGO[0].GetComponent<Game_CardCtrl>().num % 13 == selcGO[1].GetComponent<Game_CardCtrl>().num % 13
 			)
 			|| (

@@ -51,7 +51,7 @@ public class GameITests : Play
 			return GameI_Main.gamef == 4;
 		});
 		Assert.Equal(27, GameI_Main.score[0] + GameI_Main.score[1]);
-		Assert.Equal(GameI_Main.score[0] > GameI_Main.score[1] ? "YOU WIN!" : "YOU LOSE!", Text("CharParent_CountD"));
+		Assert.Equal(Result(GameI_Main.score[0], GameI_Main.score[1]), Text("CharParent_CountD"));
 		Assert.True(Active("button_retry") && Active("button_end"));
 
 		// Retry deals again in the same scene.
@@ -64,22 +64,25 @@ public class GameITests : Play
 	}
 
 	[Fact]
-	public void TheComputerTurnsARememberedCardOfTheSameRank()
+	public void TheComputerTurnsTheCardsItSawOfTheSameRank()
 	{
 		Load("gamei", 2);
 		GameI_Main.turn = 0;
 		Until(() => GameI_Main.gamef == 2);
 		Pick(4);
 		Pick(5);
-		Until(() => GameI_Main.turn == 1 && GameI_Main.gamef == 2 && Cards().Any(FaceUp));
-		// Make the computer's first card a five of another suit; it then takes the five it saw.
-		Game_CardCtrl first = Cards().Single(FaceUp);
-		Assert.NotEqual(4, first.num);
-		first.num = 17;
-		Until(() => GameI_Main.gamef == 3);
-		Assert.True(FaceUp(Card(4)));
-		Until(() => GameI_Main.gamef != 3);
-		Assert.Equal(1, GameI_Main.score[1]);
-		Assert.DoesNotContain(Cards(), c => c.num == 4);
+		// Make each of the computer's first picks another suit of a card the player turned.
+		foreach (int seen in new[] { 5, 4 })
+		{
+			Until(() => GameI_Main.turn == 1 && GameI_Main.gamef == 2 && Cards().Any(FaceUp));
+			Game_CardCtrl first = Cards().Single(FaceUp);
+			Assert.DoesNotContain(first.num, new[] { 4, 5 });
+			first.num = seen + 13;
+			Until(() => GameI_Main.gamef == 3);
+			Assert.True(FaceUp(Card(seen)));
+			Until(() => GameI_Main.gamef != 3);
+			Assert.DoesNotContain(Cards(), c => c.num == seen);
+		}
+		Assert.Equal(2, GameI_Main.score[1]);
 	}
 }

@@ -45,13 +45,30 @@ public abstract class Play
 		}
 	}
 
+	// Poker: plays on, changing nothing and calling, until done.
+	protected static void CallUntil(Func<bool> done, int max = 5000)
+	{
+		Until(() =>
+		{
+			if (done()) return true;
+			if (Active("button_change")) Click("button_change");
+			else if (Active("button_call")) Click("button_call");
+			return done();
+		}, max);
+	}
+
 	protected static void Click(string name) { Assert.True(Scenes.Click(name), name + " is not active"); }
 
-	protected static void Click(GameObject go)
+	protected static void Click(GameObject go) { Click(go.transform.position.x, go.transform.position.y); }
+
+	protected static void Click(float x, float y)
 	{
-		Engine.Press(go.transform.position);
+		Engine.Press(new Vector2(x, y));
 		Engine.Frame();
 	}
+
+	// The end screen's text for these scores or chips.
+	protected static string Result(int you, int cpu) { return you > cpu ? "YOU WIN!" : you < cpu ? "YOU LOSE!" : "DRAW!"; }
 
 	protected static string Text(string name) { return Scenes.TextOf(name); }
 
@@ -66,6 +83,14 @@ public abstract class Play
 	}
 
 	protected static Game_CardCtrl[] Cards() { return Object.FindObjectsOfType<Game_CardCtrl>(); }
+
+	// Waits for the next card made and gives it a number before the script reads it.
+	protected static void NextCard(int num)
+	{
+		int count = Cards().Length;
+		Until(() => Cards().Length > count);
+		Cards().Last().num = num;
+	}
 
 	protected static Game_CardCtrl CardAt(float x, float y)
 	{

@@ -1,0 +1,26 @@
+using UnityEngine;
+using Xunit;
+
+public class CardTests : Play
+{
+	[Fact]
+	public void TheFaceShowsWhenTurnedAndIsTintedFromClr()
+	{
+		Load("title", 1);
+		Game_CardCtrl card = Object.Instantiate((GameObject)Resources.Load("Prefabs/Card")).GetComponent<Game_CardCtrl>();
+		card.num = 7;
+		Wait(1);
+		Assert.Equal("card_back", Scenes.FaceOf(card));
+		card.transform.rotation = Quaternion.Euler(0, -180, 0);
+		Wait(1);
+		Assert.Equal("game_trump_7", Scenes.FaceOf(card));
+		card.sl = 300;
+		card.clr[2] = 1;
+		Wait(1);
+		Assert.Equal("game_trump_7", Scenes.FaceOf(card));
+		Assert.Equal(0.5f, card.transform.Find("Card_1").GetComponent<SpriteRenderer>().color.b);
+		card.transform.rotation = Quaternion.Euler(0, 0, 0);
+		Wait(1);
+		Assert.Equal("card_back", Scenes.FaceOf(card));
+	}
+}

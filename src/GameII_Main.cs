@@ -912,7 +912,7 @@ public class GameII_Main : MonoBehaviour
 				ej7 = i + 4; ej7s = 4;
 				for (j = 0; j < 5; j++)
 				{
-					if (cardGO[turn * 5 + j].GetComponent<Game_CardCtrl>().num < 52 && ej7 == cardGO[turn * 5 + j].GetComponent<Game_CardCtrl>().num % 13)
+					if (cardGO[turn * 5 + j].GetComponent<Game_CardCtrl>().num < 52 && ej7 % 13 == cardGO[turn * 5 + j].GetComponent<Game_CardCtrl>().num % 13)
 					{
 						ej7s = Mathf.FloorToInt(cardGO[turn * 5 + j].GetComponent<Game_CardCtrl>().num / 13);
 					}

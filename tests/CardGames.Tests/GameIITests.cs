@@ -93,7 +93,7 @@ public class GameIITests : Play
 			new[] { 1, 15, 29, 43, 5,  4, 5, 0 },  // 2-6
 			new[] { 52, 1, 2, 16, 5,  4, 5, 0 },  // 2-6 with a joker for the 5
 			new[] { 0, 14, 28, 42, 4,  4, 4, 0 },  // A-2-3-4-5
-			new[] { 9, 23, 37, 51, 13,  4, 13, 4 },  // 10-J-Q-K-A
+			new[] { 9, 23, 37, 51, 13,  4, 13, 1 },  // 10-J-Q-K-A, keyed by the ace
 			new[] { 0, 2, 4, 6, 9,  5, 13, 0 },  // flush
 			new[] { 12, 25, 38, 1, 14,  6, 12, 0 },  // full house
 			new[] { 52, 12, 25, 1, 14,  6, 12, 0 },  // two pairs and a joker

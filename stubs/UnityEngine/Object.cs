@@ -151,7 +151,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in Engine.objects)
 			{
-				if (go.name == name && go.activeInHierarchy && !go.destroyed) return go;
+				if (go.name == name && go.activeInHierarchy) return go;
 			}
 			return null;
 		}

@@ -29,8 +29,7 @@ while ((line = Console.ReadLine()) != null)
 				for (int n = int.Parse(w[1]); n > 0; n--) Engine.Frame();
 				break;
 			case "click" when w.Length == 3:
-				Engine.Press(new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)));
-				Engine.Frame();
+				Scenes.Click(new Vector2(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture)));
 				break;
 			case "click":
 				if (!Scenes.Click(w[1])) Console.WriteLine("no active object " + w[1]);

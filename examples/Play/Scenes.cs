@@ -179,14 +179,19 @@ public static class Scenes
 		go.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.24f);
 	}
 
+	// Presses at a world point for one frame.
+	public static void Click(Vector2 at)
+	{
+		Engine.Press(at);
+		Engine.Frame();
+	}
+
 	// Presses on the active object of that name for one frame.
 	public static bool Click(string name)
 	{
 		GameObject go = GameObject.Find(name);
-		if (go == null) return false;
-		Engine.Press(go.transform.position);
-		Engine.Frame();
-		return true;
+		if (go != null) Click(go.transform.position);
+		return go != null;
 	}
 
 	// Read back from the chips' sprites in the font order of CharParent's table: glyph i is
@@ -213,6 +218,9 @@ public static class Scenes
 		return face.sortingOrder > back.sortingOrder ? face.sprite?.name : back.sprite.name;
 	}
 
+	// The colour of a card's face.
+	public static Color TintOf(Game_CardCtrl card) { return card.transform.Find("Card_1").GetComponent<SpriteRenderer>().color; }
+
 	public static void Show()
 	{
 		Console.WriteLine("scene " + Engine.sceneName);
@@ -222,7 +230,7 @@ public static class Scenes
 		}
 		foreach (Game_CardCtrl card in Object.FindObjectsOfType<Game_CardCtrl>())
 		{
-			Color c = card.transform.Find("Card_1").GetComponent<SpriteRenderer>().color;
+			Color c = TintOf(card);
 			string tint = c.r < 1 || c.g < 1 || c.b < 1 ? FormattableString.Invariant($" color {c.r} {c.g} {c.b}") : "";
 			Console.WriteLine("card " + At(card.transform) + " " + FaceOf(card) + tint);
 		}

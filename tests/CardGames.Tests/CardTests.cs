@@ -18,7 +18,7 @@ public class CardTests : Play
 		card.clr[2] = 1;
 		Wait(1);
 		Assert.Equal("game_trump_7", Scenes.FaceOf(card));
-		Assert.Equal(0.5f, card.transform.Find("Card_1").GetComponent<SpriteRenderer>().color.b);
+		Assert.Equal(0.5f, Scenes.TintOf(card).b);
 		card.transform.rotation = Quaternion.Euler(0, 0, 0);
 		Wait(1);
 		Assert.Equal("card_back", Scenes.FaceOf(card));

@@ -6,15 +6,10 @@ using Object = UnityEngine.Object;
 
 public class GameIITests : Play
 {
-	// A side's five cards, slot order; the player's at y -1.2, the computer's at 1.2.
-	static Game_CardCtrl[] Hand(float y)
-	{
-		return Cards().Where(c => System.Math.Abs(c.transform.position.y - y) < 0.01f).OrderBy(c => c.transform.position.x).ToArray();
-	}
-
+	// A side's five cards are the row at y -1.2 for the player, 1.2 for the computer.
 	static void SetHand(float y, params int[] nums)
 	{
-		Game_CardCtrl[] hand = Hand(y);
+		Game_CardCtrl[] hand = Row(y);
 		for (int i = 0; i < 5; i++) hand[i].num = nums[i];
 	}
 
@@ -28,14 +23,14 @@ public class GameIITests : Play
 		Until(() => GameII_Main.gamef == 1);
 		GameII_Main.turn = GameII_Main.fturn = 0;
 		Until(() => Active("button_change"));
-		Game_CardCtrl[] dealt = Hand(-1.2f);
+		Game_CardCtrl[] dealt = Row(-1.2f);
 		Assert.All(dealt, c => Assert.True(FaceUp(c)));
 		Click(dealt[0].gameObject);
 		Click(dealt[1].gameObject);
-		Assert.Equal(0.5f, dealt[1].transform.Find("Card_1").GetComponent<SpriteRenderer>().color.b);
+		Assert.Equal(0.5f, Scenes.TintOf(dealt[1]).b);
 		Click("button_change");
 		Until(() => GameII_Main.turn == 1);
-		Game_CardCtrl[] drawn = Hand(-1.2f);
+		Game_CardCtrl[] drawn = Row(-1.2f);
 		Assert.DoesNotContain(dealt[0], drawn);
 		Assert.DoesNotContain(dealt[1], drawn);
 		Assert.Equal(dealt.Skip(2), drawn.Skip(2));
@@ -140,9 +135,9 @@ public class GameIITests : Play
 		GameII_Main.turn = GameII_Main.fturn = 1;
 		Until(() => GameII_Main.gamef == 2);
 		SetHand(1.2f, 12, 25, 1, 3, 5);
-		Game_CardCtrl[] dealt = Hand(1.2f);
+		Game_CardCtrl[] dealt = Row(1.2f);
 		Until(() => GameII_Main.turn == 0);
-		Game_CardCtrl[] drawn = Hand(1.2f);
+		Game_CardCtrl[] drawn = Row(1.2f);
 		Assert.Equal(dealt.Take(2), drawn.Take(2));
 		Assert.Empty(dealt.Skip(2).Intersect(drawn));
 

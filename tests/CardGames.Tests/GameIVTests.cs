@@ -8,12 +8,6 @@ public class GameIVTests : Play
 
 	static float PileX(int p) { return p * 0.48f - 0.24f; }
 
-	// The player's hand, slot order, where no card is on the move.
-	static Game_CardCtrl[] Hand()
-	{
-		return Cards().Where(c => System.Math.Abs(c.transform.position.y + 1.2f) < 0.01f).OrderBy(c => c.transform.position.x).ToArray();
-	}
-
 	static bool Fits(int card, int pile) { return card >= 52 || pile >= 52 || card % 13 == (pile + 1) % 13 || card % 13 == (pile + 12) % 13; }
 
 	[Fact]
@@ -21,7 +15,7 @@ public class GameIVTests : Play
 	{
 		Load("gameiv", 1);
 		Until(() => GameIV_Main.gamef == 2);
-		Game_CardCtrl[] hand = Hand();
+		Game_CardCtrl[] hand = Row(-1.2f);
 		hand[0].num = 5;
 		hand[1].num = 9;
 		hand[2].num = 52;
@@ -30,7 +24,7 @@ public class GameIVTests : Play
 
 		// A ten on a five is refused.
 		Click(hand[1].gameObject);
-		Assert.Equal(0.5f, hand[1].transform.Find("Card_1").GetComponent<SpriteRenderer>().color.b);
+		Assert.Equal(0.5f, Scenes.TintOf(hand[1]).b);
 		Click(PileX(0), 0);
 		Assert.Equal(4, Pile(0).num);
 		Assert.Equal(0, GameIV_Main.gamepf[0]);
@@ -46,8 +40,8 @@ public class GameIVTests : Play
 		Wait(11);
 		Assert.Equal(deck - 1, GameIV_Main.deckc[0]);
 		Assert.Equal((deck - 1).ToString("D2"), Text("CharParent_Score0"));
-		Assert.Equal(4, Hand().Length);
-		Assert.True(FaceUp(Hand()[0]));
+		Assert.Equal(4, Row(-1.2f).Length);
+		Assert.True(FaceUp(Row(-1.2f)[0]));
 
 		// A joker fits any pile.
 		Click(hand[2].gameObject);
@@ -58,7 +52,7 @@ public class GameIVTests : Play
 		{
 			if (GameIV_Main.gamef == 2 && GameIV_Main.gamepf[0] == 0)
 			{
-				foreach (Game_CardCtrl card in Hand())
+				foreach (Game_CardCtrl card in Row(-1.2f))
 				{
 					int p = Fits(card.num, Pile(0).num) ? 0 : Fits(card.num, Pile(1).num) ? 1 : -1;
 					if (p < 0) continue;
@@ -81,7 +75,7 @@ public class GameIVTests : Play
 		Until(() => GameIV_Main.gamef == 2);
 		Pile(0).num = 0;
 		Pile(1).num = 26;
-		foreach (Game_CardCtrl card in Cards().Where(c => System.Math.Abs(System.Math.Abs(c.transform.position.y) - 1.2f) < 0.01f)) card.num = 6;
+		foreach (Game_CardCtrl card in Row(-1.2f).Concat(Row(1.2f))) card.num = 6;
 		int deck = GameIV_Main.deckc[1];
 		Wait(1);
 		Assert.Equal(0, GameIV_Main.gamef);

@@ -59,13 +59,9 @@ public abstract class Play
 
 	protected static void Click(string name) { Assert.True(Scenes.Click(name), name + " is not active"); }
 
-	protected static void Click(GameObject go) { Click(go.transform.position.x, go.transform.position.y); }
+	protected static void Click(GameObject go) { Scenes.Click(go.transform.position); }
 
-	protected static void Click(float x, float y)
-	{
-		Engine.Press(new Vector2(x, y));
-		Engine.Frame();
-	}
+	protected static void Click(float x, float y) { Scenes.Click(new Vector2(x, y)); }
 
 	// The end screen's text for these scores or chips.
 	protected static string Result(int you, int cpu) { return you > cpu ? "YOU WIN!" : you < cpu ? "YOU LOSE!" : "DRAW!"; }
@@ -90,6 +86,12 @@ public abstract class Play
 		int count = Cards().Length;
 		Until(() => Cards().Length > count);
 		Cards().Last().num = num;
+	}
+
+	// The cards at height y, by x; a card on the move is in none.
+	protected static Game_CardCtrl[] Row(float y)
+	{
+		return Cards().Where(c => Math.Abs(c.transform.position.y - y) < 0.01f).OrderBy(c => c.transform.position.x).ToArray();
 	}
 
 	protected static Game_CardCtrl CardAt(float x, float y)

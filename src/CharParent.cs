@@ -66,5 +66,7 @@ public class CharParent : MonoBehaviour
 			// Destroy takes effect at the end of the frame.
 			Destroy(child.gameObject);
 		}
+		// Let go of the chips now, so a SetText in this frame makes new ones.
+		transform.DetachChildren();
 	}
 }

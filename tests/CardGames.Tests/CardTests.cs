@@ -23,4 +23,15 @@ public class CardTests : Play
 		Wait(1);
 		Assert.Equal("card_back", Scenes.FaceOf(card));
 	}
+
+	[Fact]
+	public void TextClearedAndSetInOneFrameShowsTheNewText()
+	{
+		Load("lsel", 1);
+		CharParent text = GameObject.Find("CharParent_LSelNC").GetComponent<CharParent>();
+		text.ClrText();
+		text.SetText("GO", 1, 1, 1);
+		Wait(1);
+		Assert.Equal("GO", Scenes.TextOf(text));
+	}
 }

@@ -884,10 +884,10 @@ public class GameII_Main : MonoBehaviour
 			}
 		}
 		
-		// Straight windows start at ranks 0..9. The last window is 9..12 plus 0 through the % 13
-		// wrap, which gives 10-J-Q-K-A. Jokers fill ranks with a zero count; any other count
-		// except 1 breaks the window.
-		for (i = 0; i < 10; i++)
+		// Straight windows start at ranks 9 down to 0, so the highest one that fits is taken. The
+		// window at 9 is 9..12 plus 0 through the % 13 wrap, which gives 10-J-Q-K-A. Jokers fill
+		// ranks with a zero count; any other count except 1 breaks the window.
+		for (i = 9; i >= 0; i--)
 		{
 			ej6 = true;
 			cdn = cdna[13];

@@ -54,12 +54,11 @@ namespace UnityEngine
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = new Vector2(1, 1);
-		public Vector2 offset;
 
 		internal override bool Contains(Vector2 p)
 		{
 			Vector3 c = transform.position;
-			return Math.Abs(p.x - c.x - offset.x) <= size.x / 2 && Math.Abs(p.y - c.y - offset.y) <= size.y / 2;
+			return Math.Abs(p.x - c.x) <= size.x / 2 && Math.Abs(p.y - c.y) <= size.y / 2;
 		}
 	}
 

@@ -35,7 +35,7 @@ public class CharParent : MonoBehaviour
 				// Chips sit 0.08 apart locally, so the fourth one (idx 3) is at x 0.24.
 				Vector3 position = new Vector3(idx * 0.01f * 8f, 0, 0);
 
-				child = Instantiate(prefab) as GameObject;
+				child = Instantiate(prefab);
 
 				child.transform.parent = transform;
 				child.transform.localPosition = position;

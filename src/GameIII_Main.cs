@@ -206,7 +206,7 @@ public class GameIII_Main : MonoBehaviour
 					deckf[ sel ] = false;
 
 					GameObject cobj = Resources.Load( "Prefabs/Card" ) as GameObject;
-					GameObject cclone = Instantiate( cobj ) as GameObject;
+					GameObject cclone = Instantiate( cobj );
 					cardGO[ turn ] = cclone;
 					movcGO = cclone;
 					cclone.transform.position = new Vector3( 0.8f,0.08f,0 );

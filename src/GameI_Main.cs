@@ -68,7 +68,7 @@ public class GameI_Main : MonoBehaviour
                 {
                         if(cardGO[i] != null)
                     	{
-                                Destroy(cardGO[i] as Object);
+                                Destroy(cardGO[i]);
                     	}
                 }
                 
@@ -82,7 +82,7 @@ public class GameI_Main : MonoBehaviour
 				buff[r] = true;
 			
                                 GameObject bp = Resources.Load("Prefabs/Card") as GameObject;
-                                GameObject ib = Instantiate(bp) as GameObject;
+                                GameObject ib = Instantiate(bp);
                                 // cardGO is indexed by card number r, while the grid position
                                 // comes from i; the computer's lookups by number rely on this.
                                 cardGO[r] = ib;
@@ -344,7 +344,7 @@ public class GameI_Main : MonoBehaviour
 					// Removed cards are cleared from memory so the computer never tries to pick a
 					// destroyed card.
 					cpumem[selcGO[i].GetComponent<Game_CardCtrl>().num] = false;
-					Destroy(selcGO[i] as Object);
+					Destroy(selcGO[i]);
 				}
 				
 				// A match keeps the turn with the same player; only a miss advances turn.
@@ -497,7 +497,7 @@ public class GameI_Main : MonoBehaviour
 			else if(pbc <= 0)
 			{
 				// Keeps the sound manager alive across the scene load to the title.
-				GameObject.DontDestroyOnLoad(GameObject.Find("SoundManager") as Object);
+				GameObject.DontDestroyOnLoad(GameObject.Find("SoundManager"));
 				
 				soundM.bgmStop();
 				

@@ -13,13 +13,8 @@ public class CharParent : MonoBehaviour
 	{
 		int idx = 0;
 	
-		char c;
-
-		// 文字列を取り出し
-		foreach (char c_loop in text) {
-			// 文字を1文字ずつ取り出す
-			c = c_loop;
-
+		// 文字列を1文字ずつ取り出す
+		foreach (char c in text) {
 			//子があるか
 			GameObject child = null;
 

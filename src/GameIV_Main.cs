@@ -124,7 +124,6 @@ public class GameIV_Main : MonoBehaviour {
 	void Update() {
 		int n,i,j;
 		int d          = 0;
-		int p          = 0;
 		bool bf        = false;
 		if( gamef == 0 ) {
 			if( !FadeChange.isFadeIn ) {

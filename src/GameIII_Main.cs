@@ -206,20 +206,19 @@ public class GameIII_Main : MonoBehaviour
 					deckf[ sel ] = false;
 
 					GameObject cobj = Resources.Load( "Prefabs/Card" ) as GameObject;
-					GameObject cclone = Instantiate( cobj );
-					cardGO[ turn ] = cclone;
-					movcGO = cclone;
-					cclone.transform.position = new Vector3( 0.8f,0.08f,0 );
+					movcGO = Instantiate( cobj );
+					cardGO[ turn ] = movcGO;
+					movcGO.transform.position = new Vector3( 0.8f,0.08f,0 );
 					// One tenth of the way per tick; for turn 0 the target is (0,-1.2), so each
 					// step is (-0.08,-0.128).
-					movcV = new Vector2( ( -cclone.transform.position.x ) / 10,( turn * 2.4f - 1.2f - cclone.transform.position.y ) / 10 );
-					cclone.GetComponent< Game_CardCtrl >().sl = 0 * 60 + 199;
-					cclone.GetComponent< Game_CardCtrl >().num = sel;
+					movcV = new Vector2( ( -movcGO.transform.position.x ) / 10,( turn * 2.4f - 1.2f - movcGO.transform.position.y ) / 10 );
+					movcGO.GetComponent< Game_CardCtrl >().sl = 0 * 60 + 199;
+					movcGO.GetComponent< Game_CardCtrl >().num = sel;
 
 					//色を指定する
-					cclone.GetComponent< Game_CardCtrl >().clr[ 0 ] = 2;
-					cclone.GetComponent< Game_CardCtrl >().clr[ 1 ] = 2;
-					cclone.GetComponent< Game_CardCtrl >().clr[ 2 ] = 2;
+					movcGO.GetComponent< Game_CardCtrl >().clr[ 0 ] = 2;
+					movcGO.GetComponent< Game_CardCtrl >().clr[ 1 ] = 2;
+					movcGO.GetComponent< Game_CardCtrl >().clr[ 2 ] = 2;
 				}
 				// 11 and 1 are each card's last move tick; flipping turn sends the second card to
 				// the other side and leaves turn as it started.

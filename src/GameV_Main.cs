@@ -206,31 +206,29 @@ public class GameV_Main : MonoBehaviour {
 					// カードプレハブ読み込み
 					GameObject cardprf = Resources.Load("Prefabs/Card") as GameObject;
 					// カード受け渡し用GameObject生成
-					GameObject movcGO_tmp = Instantiate(cardprf);
+					movcGO = Instantiate(cardprf);
 					// カード用GameObjectに格納
 					int i;
 					// Each side owns 26 slots, turn*26 onward; the loop index i becomes the card's
 					// place in that side's grid.
 					for(i=0;i<26;i++) {
 						if(cardGO[turn*26+i] == null) {
-							cardGO[turn*26+i] = movcGO_tmp;
+							cardGO[turn*26+i] = movcGO;
 							break;
 						}
 					}
-					// カード受け渡し用GameObjectクラス変数更新
-					movcGO = movcGO_tmp;
 					// カード移動
-					movcGO_tmp.transform.position = new Vector3(0.8f, 0.08f, 0.0f);
+					movcGO.transform.position = new Vector3(0.8f, 0.08f, 0.0f);
 					// カード受け渡し用ベクトル算出
-					movcV.Set(((i%7)*0.32f-0.96f-movcGO_tmp.transform.position.x)/10.0f,(turn*1.92f+Mathf.FloorToInt(i/7)*0.48f-1.2f-movcGO_tmp.transform.position.y)/10.0f);
+					movcV.Set(((i%7)*0.32f-0.96f-movcGO.transform.position.x)/10.0f,(turn*1.92f+Mathf.FloorToInt(i/7)*0.48f-1.2f-movcGO.transform.position.y)/10.0f);
 					// カード情報設定
-					movcGO_tmp.GetComponent<Game_CardCtrl>().sl = 199;
+					movcGO.GetComponent<Game_CardCtrl>().sl = 199;
 					// Card number 0..51: num%13 is the rank, with 0 as the ace and 10..12 as face
 					// cards.
-					movcGO_tmp.GetComponent<Game_CardCtrl>().num = dn;
-					movcGO_tmp.GetComponent<Game_CardCtrl>().clr[0] = 2;
-					movcGO_tmp.GetComponent<Game_CardCtrl>().clr[1] = 2;
-					movcGO_tmp.GetComponent<Game_CardCtrl>().clr[2] = 2;
+					movcGO.GetComponent<Game_CardCtrl>().num = dn;
+					movcGO.GetComponent<Game_CardCtrl>().clr[0] = 2;
+					movcGO.GetComponent<Game_CardCtrl>().clr[1] = 2;
+					movcGO.GetComponent<Game_CardCtrl>().clr[2] = 2;
 				}
 				// スコア加算
 				if(gamec == 11 || gamec == 1) {
@@ -453,27 +451,25 @@ public class GameV_Main : MonoBehaviour {
 					// カードプレハブ読み込み
 					GameObject cardprf = Resources.Load("Prefabs/Card") as GameObject;
 					// カード受け渡し用GameObject生成
-					GameObject movcGO_tmp = Instantiate(cardprf);
+					movcGO = Instantiate(cardprf);
 					// カード用GameObjectに格納
 					int i;
 					for(i=0;i<26;i++) {
 						if(cardGO[turn*26+i] == null) {
-							cardGO[turn*26+i] = movcGO_tmp;
+							cardGO[turn*26+i] = movcGO;
 							break;
 						}
 					}
-					// カード受け渡し用GameObjectクラス変数更新
-					movcGO = movcGO_tmp;
 					// カード移動
-					movcGO_tmp.transform.position = new Vector3(0.8f, 0.08f, 0.0f);
+					movcGO.transform.position = new Vector3(0.8f, 0.08f, 0.0f);
 					// カード受け渡し用ベクトル算出
-					movcV.Set(((i%7)*0.32f-0.96f-movcGO_tmp.transform.position.x)/10.0f,(turn*1.92f+Mathf.FloorToInt(i/7)*0.48f-1.2f-movcGO_tmp.transform.position.y)/10.0f);
+					movcV.Set(((i%7)*0.32f-0.96f-movcGO.transform.position.x)/10.0f,(turn*1.92f+Mathf.FloorToInt(i/7)*0.48f-1.2f-movcGO.transform.position.y)/10.0f);
 					// カード情報設定
-					movcGO_tmp.GetComponent<Game_CardCtrl>().sl = 199;
-					movcGO_tmp.GetComponent<Game_CardCtrl>().num = dn;
-					movcGO_tmp.GetComponent<Game_CardCtrl>().clr[0] = 2;
-					movcGO_tmp.GetComponent<Game_CardCtrl>().clr[1] = 2;
-					movcGO_tmp.GetComponent<Game_CardCtrl>().clr[2] = 2;
+					movcGO.GetComponent<Game_CardCtrl>().sl = 199;
+					movcGO.GetComponent<Game_CardCtrl>().num = dn;
+					movcGO.GetComponent<Game_CardCtrl>().clr[0] = 2;
+					movcGO.GetComponent<Game_CardCtrl>().clr[1] = 2;
+					movcGO.GetComponent<Game_CardCtrl>().clr[2] = 2;
 				}
 				// スコア加算
 				if(gamec == 1) {

@@ -212,7 +212,7 @@ public class GameIII_Main : MonoBehaviour
 					// One tenth of the way per tick; for turn 0 the target is (0,-1.2), so each
 					// step is (-0.08,-0.128).
 					movcV = new Vector2( ( -movcGO.transform.position.x ) / 10,( turn * 2.4f - 1.2f - movcGO.transform.position.y ) / 10 );
-					movcGO.GetComponent< Game_CardCtrl >().sl = 0 * 60 + 199;
+					movcGO.GetComponent< Game_CardCtrl >().sl = 199;
 					movcGO.GetComponent< Game_CardCtrl >().num = sel;
 
 					//色を指定する

@@ -129,11 +129,11 @@ public class GameII_Main : MonoBehaviour
 	
 	void Update()
 	{
-		int i, di = 0, cdn = 0, hata;
-		string hatas;
-		GameObject hatageimage, card_gobj;
+		int i, di = 0, cdn = 0, winner;
+		string txt;
+		GameObject handGO, card_gobj;
 		
-		int[] ej1 = new int[3], ej2 = new int[3];
+		int[] hand0 = new int[3], hand1 = new int[3];
 		int[] cdna = new int[13];
 		
 		if (gamef == 0)
@@ -294,11 +294,11 @@ public class GameII_Main : MonoBehaviour
 					
 					if (gamec == 0)
 					{
-						ej1 = JudgeHand(1);
+						hand1 = JudgeHand(1);
 						// The CPU keeps straights, flushes, full houses, straight flushes and five
 						// of a kind. Otherwise it marks every non-joker whose rank appears only
 						// once, keeping pairs and larger groups.
-						if (ej1[0] != 4 && ej1[0] != 5 && ej1[0] != 6 && ej1[0] != 8 && ej1[0] != 9)
+						if (hand1[0] != 4 && hand1[0] != 5 && hand1[0] != 6 && hand1[0] != 8 && hand1[0] != 9)
 						{
 							for (i = 0; i < 13; i++) {cdna[i] = 0;}
 							
@@ -529,10 +529,10 @@ public class GameII_Main : MonoBehaviour
 					
 					if (gamec == 0)
 					{
-						ej1 = JudgeHand(1);
+						hand1 = JudgeHand(1);
 						
 						// The CPU folds only on no pair.
-						if (ej1[0] == 0)
+						if (hand1[0] == 0)
 						{
 							soundM.sePlay(2, 0.75f);
 							
@@ -598,48 +598,48 @@ public class GameII_Main : MonoBehaviour
 				{
 					soundM.sePlay(1, 0.75f);
 					
-					ej1 = JudgeHand(0);
-					ej2 = JudgeHand(1);
+					hand0 = JudgeHand(0);
+					hand1 = JudgeHand(1);
 					
 					if (!drop[0] && drop[1])
 					{
-						hata = 0;
+						winner = 0;
 					}
 					else if (drop[0] && !drop[1])
 					{
-						hata = 1;
+						winner = 1;
 					}
-					else if (ej1[0] == ej2[0])
+					else if (hand0[0] == hand1[0])
 					{
-						if (ej1[1] == ej2[1])
+						if (hand0[1] == hand1[1])
 						{
 							// Same category and same rank key: the lower suit key wins, and an
-							// exact tie goes to the player (hata 0).
-							if (ej1[2] <= ej2[2])
+							// exact tie goes to the player (winner 0).
+							if (hand0[2] <= hand1[2])
 							{
-								hata = 0;
+								winner = 0;
 							}
 							else
 							{
-								hata = 1;
+								winner = 1;
 							}
 						}
-						else if (ej1[1] > ej2[1])
+						else if (hand0[1] > hand1[1])
 						{
-							hata = 0;
+							winner = 0;
 						}
 						else
 						{
-							hata = 1;
+							winner = 1;
 						}
 					}
-					else if (ej1[0] > ej2[0])
+					else if (hand0[0] > hand1[0])
 					{
-						hata = 0;
+						winner = 0;
 					}
 					else
 					{
-						hata = 1;
+						winner = 1;
 					}
 					
 					for (i = 0; i < 2; i++)
@@ -648,42 +648,42 @@ public class GameII_Main : MonoBehaviour
 						{
 							if (drop[i])
 							{
-								hatas = b_hs[10];
+								txt = b_hs[10];
 							}
 							else
 							{
-								hatas = b_hs[ej1[0]];
+								txt = b_hs[hand0[0]];
 							}
 						}
 						else
 						{
 							if (drop[i])
 							{
-								hatas = b_hs[10];
+								txt = b_hs[10];
 							}
 							else
 							{
-								hatas = b_hs[ej2[0]];
+								txt = b_hs[hand1[0]];
 							}
 						}
 						
-						hatageimage = GameObject.Find("CharParent_Hand" + i.ToString());
+						handGO = GameObject.Find("CharParent_Hand" + i.ToString());
 						// Centres the text: a 6-letter label like "1 PAIR" starts at x = -0.4.
-						hatageimage.transform.position = new Vector3((hatas.Length - 1) * -0.08f, i * 1.6f - 0.8f, 0.0f);
+						handGO.transform.position = new Vector3((txt.Length - 1) * -0.08f, i * 1.6f - 0.8f, 0.0f);
 						
-						if (hata == i)
+						if (winner == i)
 						{
-							hatageimage.GetComponent<CharParent>().SetText(hatas, 1.0f, 1.0f, 0.75f);
+							handGO.GetComponent<CharParent>().SetText(txt, 1.0f, 1.0f, 0.75f);
 						}
 						else
 						{
-							hatageimage.GetComponent<CharParent>().SetText(hatas, 0.75f, 0.75f, 0.75f);
+							handGO.GetComponent<CharParent>().SetText(txt, 0.75f, 0.75f, 0.75f);
 						}
 					}
 					
 					// The winner takes both bets, antes included.
-					chip[hata] += bet[0] + bet[1];
-					chipCP[hata].SetText(chip[hata].ToString("D2"), 1.0f, 1.0f, 1.0f);
+					chip[winner] += bet[0] + bet[1];
+					chipCP[winner].SetText(chip[winner].ToString("D2"), 1.0f, 1.0f, 1.0f);
 					
 					for (i = 0; i < 2; i++)
 					{
@@ -822,15 +822,15 @@ public class GameII_Main : MonoBehaviour
 	int[] JudgeHand(int turn)
 	{
 		int i, j, k;
-		int cdn = 0;
-		bool[] ej5 = new bool[13];
+		int jokers = 0;
+		bool[] groupf = new bool[13];
 		
-		int ej1 = 0, ej2 = 0, ej3 = 0;
+		int hand = 0, hand_c = 0, hand_s = 0;
 		int[] cdna = new int[14];
 		int[] cdns = new int[5];
 		int pn_e = 0, pn_c = 0, pn_s = 4, hn_e = 0, hn_c = 0, hn_s = 4;
-		bool ej6 = false, ej8 = false;
-		int ej7 = 0, ej7s = 4, ej4 = 0, ej4s = 4;
+		bool straightf = false, flushf = false;
+		int straight_c = 0, straight_s = 4, flush_c = 0, flush_s = 4;
 		
 		for (i = 0; i < 14; i++) {cdna[i] = 0;}
 		for (i = 0; i < 5; i++) {cdns[i] = 0;}
@@ -851,15 +851,15 @@ public class GameII_Main : MonoBehaviour
 			}
 		}
 		
-		ej8 = false;
+		flushf = false;
 		for (i = 0; i < 4; i++)
 		{
 			// A flush is one suit whose count plus the jokers reaches 5.
-			if (cdns[i] + cdns[4] == 5) {ej8 = true; break;}
+			if (cdns[i] + cdns[4] == 5) {flushf = true; break;}
 		}
-		if (ej8)
+		if (flushf)
 		{
-			ej4 = 0; ej4s = 4;
+			flush_c = 0; flush_s = 4;
 			for (i = 0; i < 5; i++)
 			{
 				if (cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num < 52)
@@ -868,18 +868,18 @@ public class GameII_Main : MonoBehaviour
 					{
 						// For flush ranking, keeps the highest rank, with ace as 13. Between equal
 						// ranks it keeps the lowest suit number.
-						if (ej4 < 13 || ej4 == 13 && ej4s > Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13)) {ej4 = 13; ej4s = Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13);}
+						if (flush_c < 13 || flush_c == 13 && flush_s > Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13)) {flush_c = 13; flush_s = Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13);}
 					}
 					else
 					{
-						if (ej4 < cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13 || ej4 == cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13 && ej4s > Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13)) {ej4 = cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13; ej4s = Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13);}
+						if (flush_c < cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13 || flush_c == cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13 && flush_s > Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13)) {flush_c = cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13; flush_s = Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13);}
 					}
 				}
 				else
 				{
-					// A joker only sets the key while nothing better is held. ej4 is never below
-					// 0, so this only fires on an exact 0 with a suit key above 4.
-					if (ej4 < 0 || ej4 == 0 && ej4s > 4) {ej4 = 0; ej4s = 4;}
+					// A joker only sets the key while nothing better is held. flush_c is never
+					// below 0, so this only fires on an exact 0 with a suit key above 4.
+					if (flush_c < 0 || flush_c == 0 && flush_s > 4) {flush_c = 0; flush_s = 4;}
 				}
 			}
 		}
@@ -889,32 +889,32 @@ public class GameII_Main : MonoBehaviour
 		// ranks with a zero count; any other count except 1 breaks the window.
 		for (i = 9; i >= 0; i--)
 		{
-			ej6 = true;
-			cdn = cdna[13];
+			straightf = true;
+			jokers = cdna[13];
 			
 			for (j = 0; j < 5; j++)
 			{
-				if (cdn > 0 && cdna[(i + j) % 13] == 0)
+				if (jokers > 0 && cdna[(i + j) % 13] == 0)
 				{
-					cdn--;
+					jokers--;
 				}
 				else if (cdna[(i + j) % 13] != 1)
 				{
-					ej6 = false;
+					straightf = false;
 					break;
 				}
 			}
 			
-			if (ej6)
+			if (straightf)
 			{
-				// ej7 is the top rank of the window. The suit key stays 4 unless a real card holds
-				// that rank.
-				ej7 = i + 4; ej7s = 4;
+				// straight_c is the top rank of the window. The suit key stays 4 unless a real card
+				// holds that rank.
+				straight_c = i + 4; straight_s = 4;
 				for (j = 0; j < 5; j++)
 				{
-					if (cardGO[turn * 5 + j].GetComponent<Game_CardCtrl>().num < 52 && ej7 % 13 == cardGO[turn * 5 + j].GetComponent<Game_CardCtrl>().num % 13)
+					if (cardGO[turn * 5 + j].GetComponent<Game_CardCtrl>().num < 52 && straight_c % 13 == cardGO[turn * 5 + j].GetComponent<Game_CardCtrl>().num % 13)
 					{
-						ej7s = Mathf.FloorToInt(cardGO[turn * 5 + j].GetComponent<Game_CardCtrl>().num / 13);
+						straight_s = Mathf.FloorToInt(cardGO[turn * 5 + j].GetComponent<Game_CardCtrl>().num / 13);
 					}
 				}
 				break;
@@ -923,19 +923,19 @@ public class GameII_Main : MonoBehaviour
 		
 		pn_e = 0; pn_c = 0; pn_s = 4; hn_e = 0; hn_c = 0; hn_s = 4;
 		
-		for (i = 0; i < 13; i++) {ej5[i] = false;}
-		cdn = cdna[13];
+		for (i = 0; i < 13; i++) {groupf[i] = false;}
+		jokers = cdna[13];
 		
 		// Finds groups from the largest size down. All jokers join only the first, largest group
-		// found, because cdn is cleared after that match. Example: joker plus K,K,4,7 makes three
-		// kings.
+		// found, because the jokers count is cleared after that match. Example: joker plus K,K,4,7
+		// makes three kings.
 		for (i = 5; i >= 2; i--)
 		{
 			// j runs 13..1 and indexes with j % 13, so an ace (rank 0) is checked first and
 			// recorded as 13. This ranks aces above kings in pn_c and hn_c.
 			for (j = 13; j >= 1; j--)
 			{
-				if (cdna[j % 13] + cdn == i && !ej5[j % 13])
+				if (cdna[j % 13] + jokers == i && !groupf[j % 13])
 				{
 					if (i == 2)
 					{
@@ -972,58 +972,58 @@ public class GameII_Main : MonoBehaviour
 						}
 					}
 					
-					ej5[j % 13] = true;
-					cdn = 0;
+					groupf[j % 13] = true;
+					jokers = 0;
 				}
 			}
 		}
 		
-		if (ej6)
+		if (straightf)
 		{
-			if (ej8)
+			if (flushf)
 			{
-				ej1 = 8; ej2 = ej4; ej3 = ej4s;
+				hand = 8; hand_c = flush_c; hand_s = flush_s;
 			}
 			else
 			{
-				ej1 = 4; ej2 = ej7; ej3 = ej7s;
+				hand = 4; hand_c = straight_c; hand_s = straight_s;
 			}
 		}
-		else if (ej8)
+		else if (flushf)
 		{
-			ej1 = 5; ej2 = ej4; ej3 = ej4s;
+			hand = 5; hand_c = flush_c; hand_s = flush_s;
 		}
 		else if (hn_e == 3)
 		{
-			ej1 = 9; ej2 = hn_c; ej3 = hn_s;
+			hand = 9; hand_c = hn_c; hand_s = hn_s;
 		}
 		else if (hn_e == 2)
 		{
-			ej1 = 7; ej2 = hn_c; ej3 = hn_s;
+			hand = 7; hand_c = hn_c; hand_s = hn_s;
 		}
 		else if (hn_e == 1)
 		{
 			if (pn_e == 1)
 			{
-				ej1 = 6; ej2 = hn_c; ej3 = hn_s;
+				hand = 6; hand_c = hn_c; hand_s = hn_s;
 			}
 			else
 			{
-				ej1 = 3; ej2 = hn_c; ej3 = hn_s;
+				hand = 3; hand_c = hn_c; hand_s = hn_s;
 			}
 		}
 		else if (pn_e == 2)
 		{
-			ej1 = 2; ej2 = pn_c; ej3 = pn_s;
+			hand = 2; hand_c = pn_c; hand_s = pn_s;
 		}
 		else if (pn_e == 1)
 		{
-			ej1 = 1; ej2 = pn_c; ej3 = pn_s;
+			hand = 1; hand_c = pn_c; hand_s = pn_s;
 		}
 		else
 		{
 			// No pair: the key is the single highest card, chosen the same way as the flush key.
-			ej1 = 0; ej2 = 0; ej3 = 4;
+			hand = 0; hand_c = 0; hand_s = 4;
 			
 			for (i = 0; i < 5; i++)
 			{
@@ -1031,20 +1031,20 @@ public class GameII_Main : MonoBehaviour
 				{
 					if (cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13 == 0)
 					{
-						if (ej2 < 13 || ej2 == 13 && ej3 > Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13)) {ej2 = 13; ej3 = Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13);}
+						if (hand_c < 13 || hand_c == 13 && hand_s > Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13)) {hand_c = 13; hand_s = Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13);}
 					}
 					else
 					{
-						if (ej2 < cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13 || ej2 == cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13 && ej3 > Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13)) {ej2 = cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13; ej3 = Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13);}
+						if (hand_c < cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13 || hand_c == cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13 && hand_s > Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13)) {hand_c = cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num % 13; hand_s = Mathf.FloorToInt(cardGO[turn * 5 + i].GetComponent<Game_CardCtrl>().num / 13);}
 					}
 				}
 				else
 				{
-					if (ej2 < 0 || ej2 == 0 && ej3 > 4) {ej2 = 0; ej3 = 4;}
+					if (hand_c < 0 || hand_c == 0 && hand_s > 4) {hand_c = 0; hand_s = 4;}
 				}
 			}
 		}
 		
-		return new int[] {ej1, ej2, ej3};
+		return new int[] {hand, hand_c, hand_s};
 	}
 }

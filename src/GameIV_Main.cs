@@ -124,7 +124,7 @@ public class GameIV_Main : MonoBehaviour {
 	void Update() {
 		int n,i,j;
 		int d          = 0;
-		bool bf        = false;
+		bool fitf      = false;
 		if( gamef == 0 ) {
 			if( !FadeChange.isFadeIn ) {
 				gamec--;
@@ -257,7 +257,7 @@ public class GameIV_Main : MonoBehaviour {
 			// Deadlock test only runs while neither side is mid-animation; if no hand card fits
 			// either pile, a fresh countdown and flip follow.
 			if( restandf && gamepf[0] == 0 && gamepf[1] == 0 ) {
-				bf         = false;
+				fitf       = false;
 				for(n=0;n<2;n++) {
 					for(i=0;i<4;i++) {
 						if( cardGO[n*4+i] == null ) {
@@ -270,19 +270,19 @@ public class GameIV_Main : MonoBehaviour {
 								cardGO[j+10].GetComponent<Game_CardCtrl>().num >= 52 ||
 								cardGO[n*4+i].GetComponent<Game_CardCtrl>().num % 13 == ((cardGO[j+10].GetComponent<Game_CardCtrl>().num+ 1) %13) ||
 								cardGO[n*4+i].GetComponent<Game_CardCtrl>().num % 13 == ((cardGO[j+10].GetComponent<Game_CardCtrl>().num+12) %13) ) {
-								bf  = true;
+								fitf  = true;
 								break;
 							}
 						}
-						if( bf ) {
+						if( fitf ) {
 							break;
 						}
 					}
-					if( bf ) {
+					if( fitf ) {
 						break;
 					}
 				}
-				if( !bf ) {
+				if( !fitf ) {
 					gamef    = 0;
 					gamec    = 161;
 				}

@@ -62,7 +62,7 @@ public class GameI_Main : MonoBehaviour
 	{
                 int i;
                 int r = 0;
-                bool[] buff = new bool[54];
+                bool[] dealt = new bool[54];
 		
 		for(i=0;i<54;i++)
                 {
@@ -77,24 +77,24 @@ public class GameI_Main : MonoBehaviour
                 for(i=0;i<54;)
                 {
 			r = Random.Range(0,54);
-			if(buff[r] == false)
+			if(dealt[r] == false)
 			{
-				buff[r] = true;
+				dealt[r] = true;
 			
-                                GameObject bp = Resources.Load("Prefabs/Card") as GameObject;
-                                GameObject ib = Instantiate(bp);
+                                GameObject prefab = Resources.Load("Prefabs/Card") as GameObject;
+                                GameObject card = Instantiate(prefab);
                                 // cardGO is indexed by card number r, while the grid position
                                 // comes from i; the computer's lookups by number rely on this.
-                                cardGO[r] = ib;
+                                cardGO[r] = card;
 				
 				// Seven columns, 0.32 apart from x -0.96; rows 0.48 apart from y 1.68. Slot 9
 				// gives column 2, row 1: (-0.32, 1.20).
-				ib.transform.position = new Vector3(i % 7 * .32f - .96f, Mathf.FloorToInt(i / 7) * -.48f + 1.68f, 0);
-				ib.GetComponent<Game_CardCtrl>().sl = 199;
-                                ib.GetComponent<Game_CardCtrl>().num = r;
-                                ib.GetComponent<Game_CardCtrl>().clr[0] = 2;
-                                ib.GetComponent<Game_CardCtrl>().clr[1] = 2;
-                                ib.GetComponent<Game_CardCtrl>().clr[2] = 2;
+				card.transform.position = new Vector3(i % 7 * .32f - .96f, Mathf.FloorToInt(i / 7) * -.48f + 1.68f, 0);
+				card.GetComponent<Game_CardCtrl>().sl = 199;
+                                card.GetComponent<Game_CardCtrl>().num = r;
+                                card.GetComponent<Game_CardCtrl>().clr[0] = 2;
+                                card.GetComponent<Game_CardCtrl>().clr[1] = 2;
+                                card.GetComponent<Game_CardCtrl>().clr[2] = 2;
                                 
 				i = i + 1;
 			}

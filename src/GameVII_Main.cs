@@ -61,7 +61,7 @@ public class GameVII_Main : MonoBehaviour {
 	void Update () {
 		int i, j, k, s;
 		int a = 0;
-		bool b = false;
+		bool pairf = false;
 		
 		if (gamef == 0) {
 			if (FadeChange.isFadeIn == false) {
@@ -148,7 +148,7 @@ public class GameVII_Main : MonoBehaviour {
 			gamec--;
 			if (gamec > 0) {
 				if (gamec == 30) {
-					b = false;
+					pairf = false;
 					for (i = 0; i <53; i++) {
 						if (cardGO [turn * 53 + i] == null) {
 							continue;
@@ -176,17 +176,17 @@ public class GameVII_Main : MonoBehaviour {
 								for (k = 0; k < 2; k++) {
 									movcGO [k].transform.rotation = Quaternion.Euler (new Vector3 (0.0f, -180.0f, 0.0f));
 								}
-								b = true;
+								pairf = true;
 								break;
 							}
 						}
-						if (b) {
+						if (pairf) {
 							break;
 						}
 					}
 					// No pair left: an empty first slot means the hand is empty, since hands are
 					// compacted so slot 0 fills first.
-					if (!b) {
+					if (!pairf) {
 						if (cardGO [turn * 53] == null) {
 							if (turn == 0) {
 								GameObject.Find ("CharParent_CountD").transform.position = new Vector3 (-0.56f, 0.24f, 0.0f);

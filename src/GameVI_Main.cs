@@ -45,7 +45,7 @@ public class GameVI_Main : MonoBehaviour {
 	private void NumReset () {
 		int s = 0;
 		int i = 0;
-		bool[] d = new bool[54];
+		bool[] dealt = new bool[54];
 		
 		for (s = 0; s < 54; s++) {
 			if (cardGO [s] != null) {
@@ -58,8 +58,8 @@ public class GameVI_Main : MonoBehaviour {
 		// is indexed by card number, not position.
 		while (s < 54) {
 			i = Random.Range (0, 54);
-			if (!d [i]) {
-				d [i] = true;
+			if (!dealt [i]) {
+				dealt [i] = true;
 				GameObject gob = Instantiate (Resources.Load ("Prefabs/Card")) as GameObject;
 				cardGO [i] = gob;
 				// Grid of 7 columns at 0.32 spacing, rows 0.48 apart going down from y=1.68.

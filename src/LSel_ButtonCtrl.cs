@@ -55,11 +55,11 @@ public class LSel_ButtonCtrl : MonoBehaviour {
 		scrx -= 0.0025f;
 		scry += 0.0025f;
 		// Loops within ±0.16; at 0.0025 per frame one pass takes 128 frames.
-		if(scrx <= -1.0f*0.16f) {
-			scrx = 1.0f*0.16f;
+		if(scrx <= -0.16f) {
+			scrx = 0.16f;
 		}
-		if(scry >= 1.0f*0.16f) {
-			scry = -1.0f*0.16f;
+		if(scry >= 0.16f) {
+			scry = -0.16f;
 		}
 		
 		// z is always forced to 0, so scrz is read but not used.

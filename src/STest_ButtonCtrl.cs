@@ -73,11 +73,11 @@ public class STest_ButtonCtrl : MonoBehaviour {
 		// 移動
 		scrx -= 0.0025f;
 		scry += 0.0025f;
-		if(scrx <= -1.0f*0.16f) {
-			scrx = 1.0f*0.16f;
+		if(scrx <= -0.16f) {
+			scrx = 0.16f;
 		}
-		if(scry >= 1.0f*0.16f) {
-			scry = -1.0f*0.16f;
+		if(scry >= 0.16f) {
+			scry = -0.16f;
 		}
 		
 		transform.position = new Vector3(scrx, scry, 0.0f);
